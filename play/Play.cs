@@ -15,6 +15,7 @@ public class Play
     // The claw's pivot, the rope's length at y scale 1, how near the hook must come to touch an
     // item, and the field's edges.
     static readonly Vector3 Pivot = new Vector3(0, 3.5f, 0);
+    static readonly FieldInfo[] Texts = typeof(Game).GetFields().Where(f => f.FieldType == typeof(Text)).ToArray();
     const float Rope = 2, Reach = 0.4f, Side = 8.9f, Bottom = -5;
 
     public string scene;
@@ -46,13 +47,12 @@ public class Play
     public string Type(string line)
     {
         var word = line.Trim();
-        var button = script.GetType().GetMethod(word, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, System.Type.EmptyTypes);
         if (word == "down")
             Input.keysDown.Add(KeyCode.DownArrow);
         else if (int.TryParse(word, out var frames))
             for (var i = 0; i < frames && !Application.quitting; i++)
                 Frame();
-        else if (button != null)
+        else if (script.GetType().GetMethod(word, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, System.Type.EmptyTypes) is MethodInfo button)
         {
             button.Invoke(script, null);
             LoadAsked();
@@ -168,7 +168,7 @@ public class Play
         Item<Sjinkuang>(-50, 5.5f);
         Item<Mouse>(25, 7.5f);
 
-        foreach (var f in typeof(Game).GetFields().Where(f => f.FieldType == typeof(Text)))
+        foreach (var f in Texts)
             f.SetValue(game, new Text { text = "" });
         game.sourcetext.text = game.shopgoldtext.text = "0";
         game.timetext.text = "60";
@@ -203,7 +203,7 @@ public class Play
         if (game == null)
             return s.ToString();
         s.Append('\n');
-        foreach (var f in typeof(Game).GetFields().Where(f => f.FieldType == typeof(Text)))
+        foreach (var f in Texts)
             s.Append($"{f.Name}={((Text)f.GetValue(game)).text.Trim()}  ");
         var z = game.transform.eulerAngles.z;
         s.Append($"\nclaw {game.GameState} angle {(z > 180 ? z - 360 : z):0.0} rope {game.shengzi.transform.localScale.y:0.00}");
