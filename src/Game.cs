@@ -153,7 +153,8 @@ public class Game : MonoBehaviour
     //暂停游戏
     public void OnClickstop()
 	{
-        // Pressing again only clears pause; the shop panel stays open until Onclickbackshop.
+        // Pressing again only clears pause, unless the round has ended; the shop panel stays open
+        // until Onclickbackshop.
         if (pause == false)
         {
             pause = true;
@@ -162,7 +163,7 @@ public class Game : MonoBehaviour
         }
         else
         {
-            pause = false;
+            pause = Gameover || Winover;
         }
 	}
     //按钮功能
@@ -170,7 +171,7 @@ public class Game : MonoBehaviour
     public void Onclickbackshop()
     {
        ShopPanel.SetActive(false);
-       pause =  false;
+       pause = Gameover || Winover;
     }
     //菜单按钮
     public void Onclickmenu()
@@ -190,8 +191,10 @@ public class Game : MonoBehaviour
     //全局参数：将窗口大小赋值给Game窗口
 	void Awake()
 	{
-		// If the menu never set a size, MENU.Width and MENU.Height are still zero when this runs.
-		Screen.SetResolution(MENU.Width, MENU.Height, false);
+		// If the menu never set a size, MENU.Width and MENU.Height are still zero, and the window
+		// keeps the menu's 800x600.
+		if (MENU.Width > 0)
+			Screen.SetResolution(MENU.Width, MENU.Height, false);
         // Set in Awake so that the item scripts can reach Game.instance from their first trigger
         // or update.
         instance = this;

@@ -53,9 +53,12 @@ public class GameTests
     [Fact]
     public void MenuChoosesTheWindowSizeThatTheGameOpensAt()
     {
+        MENU.Width = MENU.Height = 0; // as when the program starts
         var play = new Play();
-        var menu = (MENU)play.script;
+        play.Type("OnclickStart");
         Assert.Equal((800, 600), (Screen.width, Screen.height));
+        play.Type("Onclickmenu");
+        var menu = (MENU)play.script;
         Assert.False(menu.ScreenPanel.activeSelf || menu.HelpPanel.activeSelf);
 
         play.Type("OnclickOption");
